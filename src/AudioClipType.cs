@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Kinds of sound clip, with None meaning no clip.
+/// </summary>
+enum AudioClipType{
+    None,
+    Ball,
+    Bounce,
+    FireFlower,
+    Roll,
+    StartButton,
+    StingOut
+ 
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Receives an IInfo and returns an IInfo as its reaction.
+/// </summary>
+public interface IActionTarget
+{
+    IInfo Reaction(IInfo value);
+}

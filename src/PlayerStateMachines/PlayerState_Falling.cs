@@ -1,0 +1,61 @@
+using PlayerStateMachines;
+using UnityEngine;
+using Com.Game.GamePlay;
+
+namespace PlayerStateMachines
+{
+    class PlayerState_Falling : APlaterState
+    {
+
+        bool isStartCountTime = false;
+        float countTime;
+        /// <summary>
+        /// Each read of NextState makes a fresh Ready state.
+        /// </summary>
+        public override StateMachines.IState NextState => next = new PlayerState_Ready();
+
+
+        private StateMachines.IState next;
+
+        public override void EndState()
+        {
+        }
+
+        public override void OnReceiveMessage(IPlayerEvent msg)
+        {
+            if (msg.EventType == PlayerEventType.Collisions)
+            {
+                int layer = ((PlayerEvent_Collision)msg).Value.gameObject.layer;
+                switch (layer)
+                {
+                    // Landing on layer 8 while falling switches the player to ragdoll.
+                    case 8:
+                        this.Player.jointManager.UseRagDoll = true;
+                        break;
+                }
+            }
+        }
+
+        public override void StartState()
+        {
+            // The lose callback fires once, 1.7 seconds after the fall begins.
+            isStartCountTime = true;
+            countTime = 0;
+            Animator.SetInteger("AnimationID", 4);
+        }
+
+        public override void UpdateState(float deltaTime)
+        {
+            if (isStartCountTime)
+            {
+                // This uses Time.deltaTime and ignores the deltaTime argument.
+                countTime = countTime + Time.deltaTime;
+                if (countTime >= 1.7f)
+                {
+                    this.StateMachine.OnLose();
+                    isStartCountTime = false;
+                }
+            }
+        }
+    }
+}
