@@ -94,6 +94,11 @@ public class AndroidSDK : MonoBehaviour
         Debug.Log("在线参数：" + msg);
         //获取远程下发的参数
         GetParam();
+        Call_InitVideoAd();
+        if (AddParamCallBack != null)
+        {
+            AddParamCallBack();
+        }
     }
 
     private void OnRateSuccess()
@@ -262,7 +267,12 @@ public class AndroidSDK : MonoBehaviour
     {
         try
         {
-            BANNER.Equals("1");
+            if (BANNER.Equals("1"))
+            {
+                AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                jo.Call("ShowBannerAd");
+            }
         }
         catch (Exception e)
         {
@@ -276,7 +286,12 @@ public class AndroidSDK : MonoBehaviour
     {
         try
         {
-            BANNER.Equals("1");
+            if (BANNER.Equals("1"))
+            {
+                AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                jo.Call("DestroyBannerAd");
+            }
         }
         catch (Exception e)
         {
@@ -296,7 +311,12 @@ public class AndroidSDK : MonoBehaviour
                 // use.
                 this.onAdByCallBack = interstitialAdByCallBack;
             }
-            INTERSTITIAL.Equals("1");
+            if (INTERSTITIAL.Equals("1"))
+            {
+                AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                jo.Call("ShowInterstitialAd");
+            }
         }
         catch (Exception e)
         {
@@ -312,7 +332,12 @@ public class AndroidSDK : MonoBehaviour
             {
                 this.onVideoAdCallBack = videoAdByCallBack;
             }
-            VIDEO.Equals("1");
+            if (VIDEO.Equals("1"))
+            {
+                AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                jo.Call("ShowVideoAd");
+            }
         }
         catch (Exception e)
         {
@@ -930,6 +955,16 @@ public class AndroidSDK : MonoBehaviour
     {
         try
         {
+            bannertime += Time.deltaTime;
+            if (bannertime >= bannernexttime)
+            {
+                bannertime = 0;
+                // Every interval the banner is asked for again until one has loaded.
+                if (!banner_succ)
+                {
+                    CAll_ShowBannerAd();
+                }
+            }
         }
         catch (Exception e)
         {

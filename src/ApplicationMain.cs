@@ -244,6 +244,7 @@ internal class State_Game : AState
 
     private void GoNext_loading()
     {
+        UIManager.Instance.CloseUI("UI_FinishWins");
         PublicInfos.Instance.LevelIndex++;
         GameSceneManager.Instance.ExitScene();
         nextState = new State_Load();

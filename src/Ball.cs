@@ -1,4 +1,3 @@
-using BondEvent.Sound;
 using UnityEngine;
 
 /// <summary>

@@ -43,8 +43,6 @@ public class EffectPlay : MonoBehaviour
 
     public void Init()
     {
-        // Init caches the children, which makes PlayEffect skip the duration scan below, so result
-        // stays 0 and the callback fires on the first frame unless resultTime is set.
         effects = transform.GetComponentsInChildren<ParticleSystem>();
         foreach (var item in effects)
         {
@@ -57,18 +55,16 @@ public class EffectPlay : MonoBehaviour
         if (effects == null)
         {
             effects = transform.GetComponentsInChildren<ParticleSystem>();
-            for (int i = 0; i < effects.Length; i++)
+        }
+        result = 0;
+        for (int i = 0; i < effects.Length; i++)
+        {
+            // Duration plus start delay of a non-looping system, e.g. 2 s + 0.5 s gives 2.5 s; the
+            // longest one is kept.
+            float length = effects[i].main.duration + effects[i].main.startDelayMultiplier;
+            if (!effects[i].main.loop && length >= result)
             {
-                if (effects[i].time >= result)
-                {
-                    if (!effects[i].main.loop)
-                    {
-                        // Duration plus start delay of a non-looping system, e.g. 2 s + 0.5 s
-                        // gives 2.5 s.
-                        result = effects[i].main.duration + effects[i].main.startDelayMultiplier;
-                    }
-
-                }
+                result = length;
             }
         }
         // Calling again while playing does not reset countTime, so the timer keeps its progress.

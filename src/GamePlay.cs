@@ -135,6 +135,7 @@ public class GamePlay : MonoBehaviour, IGame
     {
         ui_game = (UI_Game)UIManager.Instance.GetUI("UI_Game");
         ui_game.Init();
+        ui_game.OpenTips(true);
         player.SetOnPlayerJump(ui_game.CloseTips);
     }
 

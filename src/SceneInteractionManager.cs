@@ -28,6 +28,7 @@ public class SceneInteractionManager : MonoBehaviour
         {
             if (state != value)
             {
+                state = value;
                 if (value == SceneState.Idel)
                 {
 
@@ -71,7 +72,6 @@ public class SceneInteractionManager : MonoBehaviour
             {
                 interactions[i].Init();
             }
-            // The setter never stores the new value, so this leaves state unchanged.
             State = SceneState.Idel;
         }
     }

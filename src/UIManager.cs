@@ -237,6 +237,14 @@ internal class UIManager : EventTrigger
 
     private void OnLayoutGroupFit(AUIBase aUI)
     {
+        foreach (GridLayoutGroup gridLayoutGroup in aUI.GetComponentsInChildren<GridLayoutGroup>(true))
+        {
+            OnFit(gridLayoutGroup);
+        }
+        foreach (HorizontalOrVerticalLayoutGroup layoutGroup in aUI.GetComponentsInChildren<HorizontalOrVerticalLayoutGroup>(true))
+        {
+            OnFit(layoutGroup);
+        }
     }
 
     [SerializeField]
@@ -331,6 +339,14 @@ internal class UIManager : EventTrigger
         {
             actionFDC.ClickEvent(name, callBack);
         }
+    }
+
+    /// <summary>
+    /// 暂停按钮：第一次按下暂停游戏时间，再按一次继续
+    /// </summary>
+    internal void ShowPause()
+    {
+        TimeScale.Pasue = !TimeScale.Pasue;
     }
 
     internal void Update_AD()

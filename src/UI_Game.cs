@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UI_Game : BaseUIForms 
+internal class UI_Game : AUIBase
 {
     public Text Pomelo;
     public Text PomeloCount;
@@ -16,6 +16,11 @@ public class UI_Game : BaseUIForms
 	public CanvasGroup UI_Tips;
 
 	private Animator anim;
+
+	internal override int GetIndex()
+	{
+		return 2;
+	}
 
 	public void OnPauseClick()
 	{

@@ -90,7 +90,7 @@ public class ZYSDKExample : MonoBehaviour
     }
     public void OnZYSDKCheckSecondReviewButtonClicked()
     {
-        // The shown ZYTools always reports false, synchronously.
+        // In the editor ZYTools reports false at once; on the device the SDK answers later.
         zyTools.CheckSecondReviewStatus((isReviewStatus) =>
         {
             if (isReviewStatus)

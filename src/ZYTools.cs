@@ -120,6 +120,8 @@ public class ZYTools : MonoBehaviour
         {
             return;
         }
+        AndroidJavaClass javaClass = new AndroidJavaClass("com.zongyi.zysdk.unity.ZYSDKU3D");
+        javaClass.CallStatic("ReviewPort");
     }
 
     public void Init(string zykey, string zyChannel, string appId)
@@ -254,7 +256,8 @@ public class ZYTools : MonoBehaviour
     event CheckSecondReviewStatusCallback kCheckSecondReviewStatusCallback;
 
     /// <summary>
-    /// Both branches hand false to the callback before returning; a null callback is ignored.
+    /// The editor hands false to the callback at once; on the device the SDK answers later through
+    /// OnSecondReviewCallback. A null callback is ignored.
     /// </summary>
     public void CheckSecondReviewStatus(CheckSecondReviewStatusCallback callback)
     {
@@ -266,9 +269,8 @@ public class ZYTools : MonoBehaviour
             }
             return;
         }
-        if (callback != null)
-        {
-            callback(false);
-        }
+        kCheckSecondReviewStatusCallback = callback;
+        AndroidJavaClass javaClass = new AndroidJavaClass("com.zongyi.zysdk.unity.ZYSDKU3D");
+        javaClass.CallStatic("CheckSecondReviewStatus", name);
     }
 }

@@ -1,5 +1,4 @@
 using StateMachines;
-using Com.Game.GamePlay;
 using UnityEngine;
 
 namespace PlayerStateMachines

@@ -1,6 +1,5 @@
 using PlayerStateMachines;
 using UnityEngine;
-using Com.Game.GamePlay;
 
 namespace PlayerStateMachines
 {

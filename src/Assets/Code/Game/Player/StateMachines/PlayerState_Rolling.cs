@@ -1,6 +1,5 @@
 using StateMachines;
 using UnityEngine;
-using Com.Game.GamePlay;
 namespace Assets.Code.Game.Player.StateMachines
 {
     /// <summary>
