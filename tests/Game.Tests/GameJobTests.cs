@@ -168,8 +168,9 @@ public class GameJobTests
         Assert.Equal(0, AnimationID);
         Assert.True(Body.isKinematic);
 
-        JumpUpright();
-        World.Do("hit Floor", "wait 1.8", "click UI_Lose/Skip");
+        World.Do("click UI_Lobby/Start");
+        Assert.Equal(1f, Hud.UI_Tips.alpha);
+        World.Do("press", "wait 1.05", "release", "hit Floor", "wait 1.8", "click UI_Lose/Skip");
         Assert.False(World.Open("UI_Lose"));
         Assert.True(World.Open("UI_FinishWins"));
         Assert.Equal("100", UIManager.Instance.transform.Find("UI_FinishWins/RollCount").GetComponent<Text>().text);
