@@ -538,7 +538,9 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in t.GetFields(Members))
                 {
-                    bool serialized = (field.IsPublic && (field.Attributes & FieldAttributes.NotSerialized) == 0) || field.IsDefined(typeof(SerializeField), false);
+#pragma warning disable SYSLIB0050
+                    bool serialized = (field.IsPublic && !field.IsNotSerialized) || field.IsDefined(typeof(SerializeField), false);
+#pragma warning restore SYSLIB0050
                     if (!engineType && (!serialized || typeof(Delegate).IsAssignableFrom(field.FieldType))) continue;
                     field.SetValue(copy, Remap(field.GetValue(source), map));
                 }
