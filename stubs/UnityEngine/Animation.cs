@@ -73,7 +73,6 @@ namespace UnityEngine
         public float GetIKPositionWeight(AvatarIKGoal goal) { float v; return positionWeights.TryGetValue(goal, out v) ? v : 0; }
         public float GetIKRotationWeight(AvatarIKGoal goal) { float v; return rotationWeights.TryGetValue(goal, out v) ? v : 0; }
         public Vector3 GetIKPosition(AvatarIKGoal goal) { Vector3 v; return positions.TryGetValue(goal, out v) ? v : Vector3.zero; }
-        public Quaternion GetIKRotation(AvatarIKGoal goal) { Quaternion v; return rotations.TryGetValue(goal, out v) ? v : Quaternion.identity; }
 
         internal void Step(float deltaTime)
         {
@@ -107,7 +106,6 @@ namespace UnityEngine
         public string name;
         public float time;
         public bool enabled;
-        public float speed = 1f;
     }
 
     public class Animation : Behaviour

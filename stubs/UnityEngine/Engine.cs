@@ -71,7 +71,6 @@ namespace UnityEngine
             Time.frameTime = 0;
             Time.fixedTime = 0;
             Time.frameDelta = 0;
-            Time.frameCount = 0;
             Time.timeScale = 1;
             fixedAccumulator = 0;
             Input.keysDown.Clear();
@@ -120,10 +119,8 @@ namespace UnityEngine
 
         public static void Step(float deltaTime = 1f / 60f)
         {
-            Time.unscaledDeltaTime = deltaTime;
             Time.frameDelta = deltaTime * Time.timeScale;
             Time.frameTime += Time.frameDelta;
-            Time.frameCount++;
             foreach (MonoBehaviour mb in Behaviours())
             {
                 if (mb.live && !mb.started && !mb.isDestroyed)
@@ -185,7 +182,7 @@ namespace UnityEngine
             Rigidbody bodyB = b.attachedRigidbody;
             Vector3 va = bodyA != null ? bodyA.velocity : Vector3.zero;
             Vector3 vb = bodyB != null ? bodyB.velocity : Vector3.zero;
-            ContactPoint[] points = { new ContactPoint { point = a.transform.position, normal = b.transform.up } };
+            ContactPoint[] points = { new ContactPoint { point = a.transform.position } };
             Collision forA = new Collision { collider = b, rigidbody = bodyB, relativeVelocity = vb - va, contacts = points };
             Collision forB = new Collision { collider = a, rigidbody = bodyA, relativeVelocity = va - vb, contacts = points };
             Deliver(a, bodyA, "OnCollisionEnter", forA);
@@ -506,7 +503,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name);
             copy.layer = source.layer;
-            copy.tag = source.tag;
             copy.selfActive = source.selfActive;
             if (source.transform is RectTransform) copy.AddComponent<RectTransform>();
             copy.transform.localPosition = source.transform.localPosition;

@@ -10,8 +10,6 @@ namespace UnityEngine
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 one { get { return new Vector2(1, 1); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 
         public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
@@ -40,11 +38,8 @@ namespace UnityEngine
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 down { get { return new Vector3(0, -1, 0); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-        public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-        public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
@@ -248,8 +243,6 @@ namespace UnityEngine
             return q.Normalized();
         }
 
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-
         public override string ToString()
         {
             return "(" + x.ToString("F5") + ", " + y.ToString("F5") + ", " + z.ToString("F5") + ", " + w.ToString("F5") + ")";
@@ -263,10 +256,8 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / PI;
 
         public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int i) { return Math.Abs(i); }
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
         public static float Min(float a, float b) { return a < b ? a : b; }
-        public static float Max(float a, float b) { return a > b ? a : b; }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
@@ -274,16 +265,13 @@ namespace UnityEngine
         public static float Round(float f) { return (float)Math.Round(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Tan(float f) { return (float)Math.Tan(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
     }
 
     public static class Random
     {
-        private static System.Random generator = new System.Random();
-
-        public static void InitState(int seed) { generator = new System.Random(seed); }
+        private static readonly System.Random generator = new System.Random();
 
         /// <summary>Both ends included.</summary>
         public static float Range(float minInclusive, float maxInclusive)
@@ -307,7 +295,6 @@ namespace UnityEngine
 
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
-        public static Color white { get { return new Color(1, 1, 1); } }
         public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
     }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
         private bool playing;
         private float startTime;
 
@@ -115,7 +114,7 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Component { public bool enabled = true; }
+    public class MeshRenderer : Component { }
 
     public class Camera : Behaviour
     {

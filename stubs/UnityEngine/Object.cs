@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
-        public int GetInstanceID() { return instanceID; }
-
         public override int GetHashCode() { return instanceID; }
 
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
@@ -51,7 +49,6 @@ namespace UnityEngine
         internal bool selfActive = true;
         internal SceneData homeScene;
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
 
@@ -196,7 +193,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
 
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
@@ -221,8 +217,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb) Engine.Refresh(mb);
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

@@ -80,30 +80,23 @@ namespace UnityEngine
         }
     }
 
-    public class PhysicMaterial : Object
-    {
-        public float bounciness;
-        public float dynamicFriction;
-        public float staticFriction;
-    }
+    public class PhysicMaterial : Object { }
 
     public class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
-        public PhysicMaterial material;
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
     }
 
-    public class BoxCollider : Collider { public Vector3 size = Vector3.one; }
-    public class SphereCollider : Collider { public float radius = 0.5f; }
-    public class CapsuleCollider : Collider { public float radius = 0.5f; public float height = 2f; }
-    public class MeshCollider : Collider { public Mesh sharedMesh; }
+    public class BoxCollider : Collider { }
+    public class SphereCollider : Collider { }
+    public class CapsuleCollider : Collider { }
+    public class MeshCollider : Collider { }
 
     public struct ContactPoint
     {
         public Vector3 point;
-        public Vector3 normal;
     }
 
     public class Collision

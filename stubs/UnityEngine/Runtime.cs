@@ -17,9 +17,7 @@ namespace UnityEngine
 
         public static float time { get { return inFixedStep ? fixedTime : frameTime; } }
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
-        public static int frameCount { get; internal set; }
 
         public static float timeScale
         {
@@ -42,7 +40,6 @@ namespace UnityEngine
     {
         public int fingerId;
         public TouchPhase phase;
-        public Vector2 position;
     }
 
     public static class Input
@@ -53,12 +50,10 @@ namespace UnityEngine
         internal static readonly List<Touch> touches = new List<Touch>();
 
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mousePressed; }
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
-        public static Vector3 mousePosition { get; internal set; }
     }
 
     public enum RuntimePlatform { LinuxEditor = 16, Android = 11 }
@@ -85,7 +80,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("[warning] " + message); }
         public static void LogError(object message) { Console.WriteLine("[error] " + message); }
         public static void LogException(Exception exception) { Console.WriteLine("[exception] " + exception); }
     }
@@ -134,11 +128,9 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         public static void DeleteAll() { Values.Clear(); }
         public static void SetString(string key, string value) { Values[key] = value; }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
-        public static void SetFloat(string key, float value) { Values[key] = value.ToString("R"); }
 
         public static string GetString(string key, string defaultValue = "")
         {
@@ -150,12 +142,6 @@ namespace UnityEngine
         {
             int value;
             return int.TryParse(GetString(key, null), out value) ? value : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            float value;
-            return float.TryParse(GetString(key, null), out value) ? value : defaultValue;
         }
 
         public static void Save()
@@ -181,7 +167,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         protected readonly string javaName;
 
@@ -229,8 +215,6 @@ namespace UnityEngine
             Print("GetStatic", javaName + "." + fieldName, null);
             return Answer<T>(fieldName);
         }
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -54,8 +54,6 @@ namespace UnityEngine.SceneManagement
 
         public bool isLoaded { get { return data != null && data.loaded; } }
         public string name { get { return data != null ? data.name : null; } }
-        public string path { get { return data != null ? data.path : null; } }
-        public bool IsValid() { return data != null; }
         public GameObject[] GetRootGameObjects() { return Engine.RootsOf(data); }
     }
 
@@ -64,8 +62,6 @@ namespace UnityEngine.SceneManagement
         public static int sceneCount { get { return Engine.scenes.Count; } }
 
         public static Scene GetSceneAt(int index) { return new Scene(Engine.scenes[index]); }
-
-        public static Scene GetActiveScene() { return new Scene(Engine.activeScene); }
 
         /// <summary>The scene joins the list at once; it is built on the next frame and done on the one after.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)

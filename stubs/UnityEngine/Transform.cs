@@ -120,11 +120,6 @@ namespace UnityEngine
             return current;
         }
 
-        public int GetSiblingIndex()
-        {
-            return ReferenceEquals(parentTransform, null) ? 0 : parentTransform.children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (ReferenceEquals(parentTransform, null)) return;
@@ -152,8 +147,6 @@ namespace UnityEngine
 
         public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
-        public void LookAt(Transform target) { LookAt(target.position); }
-
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 forward = worldPosition - position;
@@ -164,6 +157,5 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-        public Vector2 anchoredPosition;
     }
 }

@@ -13,8 +13,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke()
         {
@@ -25,15 +23,9 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour
-    {
-        public Color color = Color.white;
-    }
+    public class Graphic : Behaviour { }
 
-    public class Image : Graphic
-    {
-        public float fillAmount = 1f;
-    }
+    public class Image : Graphic { }
 
     public class Text : Graphic
     {
@@ -75,7 +67,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public Vector2 position;
     }
 
     public class EventSystem : MonoBehaviour
@@ -94,7 +85,6 @@ namespace UnityEngine.EventSystems
     {
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
-        public virtual void OnPointerEnter(PointerEventData eventData) { }
         public virtual void OnPointerExit(PointerEventData eventData) { }
         public virtual void OnPointerClick(PointerEventData eventData) { }
     }

@@ -65,12 +65,4 @@ static class World
         }
         throw new MissingFieldException(field);
     }
-
-    public static object Call(object target, string method, params object[] args)
-    {
-        Type type = target as Type ?? target.GetType();
-        MethodInfo info = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-        try { return info.Invoke(target is Type ? null : target, args); }
-        catch (TargetInvocationException e) { throw e.InnerException; }
-    }
 }
