@@ -245,6 +245,7 @@ internal class State_Game : AState
     private void GoNext_loading()
     {
         UIManager.Instance.CloseUI("UI_FinishWins");
+        UIManager.Instance.CloseUI("UI_Game");
         PublicInfos.Instance.LevelIndex++;
         GameSceneManager.Instance.ExitScene();
         nextState = new State_Load();

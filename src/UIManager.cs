@@ -108,13 +108,13 @@ internal class UIManager : EventTrigger
             if (aUI != null)
             {
                 loadedUI.Add(name, aUI);
+                //对获得的UI进行适配调整
+                OnLayoutGroupFit(aUI);
             }
             else
             {
                 Debug.Log("name" + name);
             }
-            //对获得的UI进行适配调整
-            OnLayoutGroupFit(aUI);
         }
         else aUI = loadedUI[name];
         //对UI层级关系排序

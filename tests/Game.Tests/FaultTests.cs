@@ -51,4 +51,21 @@ public class FaultTests
         Assert.Equal(new Vector2(150, 50), button.sizeDelta);
         Assert.False(panel.activeSelf);
     }
+
+    [Fact]
+    public void ACanvasChildThatIsNoPanelIsPassedOverAndThePanelsAfterItAreRegisteredAndClosed()
+    {
+        World.New();
+        GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+        canvas.SetActive(false);
+        canvas.GetComponent<Canvas>().worldCamera = new GameObject("Camera", typeof(Camera)).GetComponent<Camera>();
+        new GameObject("Background", typeof(RectTransform), typeof(Image)).transform.SetParent(canvas.transform);
+        GameObject panel = new GameObject("UI_Lose", typeof(RectTransform), typeof(UI_Lose));
+        panel.transform.SetParent(canvas.transform);
+        canvas.AddComponent<UIManager>();
+        canvas.SetActive(true);
+        Assert.DoesNotContain("[exception]", World.Printed());
+        Assert.False(panel.activeSelf);
+        Assert.Same(panel.GetComponent<UI_Lose>(), UIManager.Instance.GetUI("UI_Lose"));
+    }
 }

@@ -190,6 +190,7 @@ public class GameJobTests
         Assert.NotNull(Commands.Run("click UI_FinishWins/Replay"));
         World.Do("click UI_FinishWins/Next");
         Assert.False(World.Open("UI_FinishWins"));
+        Assert.False(World.Open("UI_Game"));
         Assert.Equal(1, PublicInfos.Instance.LevelIndex);
         World.Do("wait 0.1");
         Assert.Equal("Level2", LoadedLevel);
