@@ -9,7 +9,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public float normalizedTime;
-        public float length;
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
@@ -40,9 +39,6 @@ namespace UnityEngine
         private State current;
         private float normalizedTime;
 
-        /// <summary>The state that the last CrossFade named.</summary>
-        public string crossFadedState { get; private set; }
-
         /// <summary>Host side: a state entered while the integer parameter has this value.</summary>
         public void AddState(string parameter, int value, float length, params StateMachineBehaviour[] behaviours)
         {
@@ -64,7 +60,7 @@ namespace UnityEngine
             current = null;
         }
 
-        public void CrossFade(string stateName, float normalizedTransitionDuration) { crossFadedState = stateName; }
+        public void CrossFade(string stateName, float normalizedTransitionDuration) { }
 
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) { positionWeights[goal] = value; }
         public void SetIKRotationWeight(AvatarIKGoal goal, float value) { rotationWeights[goal] = value; }
@@ -97,7 +93,7 @@ namespace UnityEngine
 
         private AnimatorStateInfo Info()
         {
-            return new AnimatorStateInfo { normalizedTime = normalizedTime, length = current.length };
+            return new AnimatorStateInfo { normalizedTime = normalizedTime };
         }
     }
 
@@ -111,7 +107,6 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         private readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        public bool isPlaying { get; private set; }
         public int sampleCount { get; private set; }
 
         public AnimationState this[string name]
@@ -128,18 +123,13 @@ namespace UnityEngine
             }
         }
 
-        public bool Play()
-        {
-            isPlaying = true;
-            return true;
-        }
+        public bool Play() { return true; }
 
         public bool Play(string name)
         {
             AnimationState state = this[name];
             state.enabled = true;
             state.time = 0;
-            isPlaying = true;
             return true;
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the host's side. It keeps the world, builds scenes with the host's builders,
 // runs the frames (Start, fixed steps with the bodies' motion, Update, animators, LateUpdate, scene loads and
-// unloads, then Destroy), calls the scripts' messages by name, and takes the host's input and contacts.
+// unloads), calls the scripts' messages by name, and takes the host's input and contacts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -32,7 +32,6 @@ namespace UnityEngine
         private static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         private static Action anyBuilder;
         private static readonly List<SceneOp> sceneOps = new List<SceneOp>();
-        private static readonly List<Object> pendingDestroy = new List<Object>();
         private static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
         private static float fixedAccumulator;
 
@@ -44,8 +43,6 @@ namespace UnityEngine
         /// <summary>The file that PlayerPrefs is kept in; by default in the working folder.</summary>
         public static string PlayerPrefsPath = Path.Combine(Directory.GetCurrentDirectory(), "PlayerPrefs.txt");
         public static bool QuitRequested { get; internal set; }
-        /// <summary>Exceptions that scripts threw; each is also printed and the frame goes on, as in Unity.</summary>
-        public static readonly List<Exception> Exceptions = new List<Exception>();
 
         static Engine() { Reset(); }
 
@@ -60,7 +57,6 @@ namespace UnityEngine
             objects.Clear();
             scenes.Clear();
             sceneOps.Clear();
-            pendingDestroy.Clear();
             builders.Clear();
             anyBuilder = null;
             deferred = null;
@@ -81,7 +77,6 @@ namespace UnityEngine
             isEditor = true;
             systemLanguage = SystemLanguage.English;
             QuitRequested = false;
-            Exceptions.Clear();
             EventSystem.current = null;
             PlayerPrefs.Forget();
         }
@@ -154,8 +149,6 @@ namespace UnityEngine
             }
             Each("LateUpdate");
             SceneOps();
-            foreach (Object obj in pendingDestroy.ToArray()) DestroyNow(obj);
-            pendingDestroy.Clear();
             Input.keysDown.Clear();
             Input.mousePressed = false;
         }
@@ -246,7 +239,6 @@ namespace UnityEngine
         private static void Report(Exception e)
         {
             while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            Exceptions.Add(e);
             Debug.LogException(e);
         }
 
@@ -368,11 +360,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void Destroy(Object obj, bool immediate)
+        internal static void Destroy(Object obj)
         {
-            if (ReferenceEquals(obj, null)) return;
-            if (immediate) DestroyNow(obj);
-            else pendingDestroy.Add(obj);
+            if (!ReferenceEquals(obj, null)) DestroyNow(obj);
         }
 
         private static void End(MonoBehaviour mb)

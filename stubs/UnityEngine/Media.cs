@@ -56,17 +56,6 @@ namespace UnityEngine
 
         public MainModule main { get { return new MainModule { system = this }; } }
 
-        /// <summary>Seconds of game time since Play, up to the duration when not looping.</summary>
-        public float time
-        {
-            get
-            {
-                if (!playing) return 0;
-                float elapsed = Time.time - startTime;
-                return looping ? elapsed % length : Math.Min(elapsed, length);
-            }
-        }
-
         public bool isPlaying { get { return playing && (looping || Time.time - startTime < length + startDelay); } }
 
         public void Play()

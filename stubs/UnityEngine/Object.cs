@@ -36,9 +36,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
 
-        public static void Destroy(Object obj) { Engine.Destroy(obj, false); }
-
-        public static void DestroyImmediate(Object obj) { Engine.Destroy(obj, true); }
+        public static void DestroyImmediate(Object obj) { Engine.Destroy(obj); }
 
         public static void DontDestroyOnLoad(Object target) { Engine.KeepOnLoad(target); }
     }
@@ -74,8 +72,6 @@ namespace UnityEngine
                 return selfActive && (ReferenceEquals(parent, null) || parent.gameObject.activeInHierarchy);
             }
         }
-
-        public SceneManagement.Scene scene { get { return new SceneManagement.Scene(Engine.SceneOf(this)); } }
 
         public void SetActive(bool value)
         {

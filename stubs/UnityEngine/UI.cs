@@ -47,14 +47,9 @@ namespace UnityEngine.UI
         public Vector2 spacing;
     }
 
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        public float spacing;
-    }
+    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { }
 
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 }
 
 namespace UnityEngine.EventSystems

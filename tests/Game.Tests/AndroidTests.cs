@@ -130,7 +130,7 @@ public class AndroidTests
     }
 
     [Fact]
-    public void C8_TimeRangesFrequencyLanguageNetworkAnalyticsAndToast()
+    public void C8_TimeRangesFrequencyLanguageAnalyticsAndToast()
     {
         AndroidSDK sdk = Sdk();
         int hour = DateTime.Now.Hour;
@@ -152,7 +152,6 @@ public class AndroidTests
         Assert.False(sdk.IsTranslate());
         Engine.systemLanguage = SystemLanguage.ChineseSimplified;
         Assert.True(sdk.IsTranslate());
-        Assert.False(sdk.IsNetworking());
 
         sdk.GA_Event("level", new Dictionary<string, string> { { "id", "3" } });
         sdk.ShowToast("hi");

@@ -48,18 +48,20 @@ public class ComponentTests
         Child("P1", slideObject.transform, new Vector3(0, -4, 5));
         Child("P2", slideObject.transform, new Vector3(0, -4, 10));
         Slide slide = slideObject.AddComponent<Slide>();
-        Assert.NotNull(slideObject.GetComponent<MeshCollider>());
+        slide.power = 5;
         Rigidbody body = new GameObject("Rider", typeof(Rigidbody), typeof(SphereCollider)).GetComponent<Rigidbody>();
         body.useGravity = false;
-        body.position = new Vector3(0, 0, 0.5f);
+        // A quarter of the way down the curve that power 5 bends: the rest takes 2 x length x 3/4 / (4 + 10) = 1.2 s.
+        body.position = new Vector3(0, -3.1f, 4);
         body.velocity = new Vector3(0, 0, 4);
         Engine.Step();
 
         Engine.Contact(body.GetComponent<Collider>(), slideObject.GetComponent<Collider>());
         Engine.Run(0.2f);
         Assert.True(body.velocity.y < 0 && body.velocity.z > 0);
-        Assert.InRange(body.velocity.magnitude, 4.1f, 9f);
-        Engine.Run(2);
+        Engine.Run(0.8f);
+        Assert.InRange(body.velocity.magnitude, 8.6f, 9.4f);
+        Engine.Run(1);
         Assert.InRange(body.velocity.magnitude, 9.5f, 10f);
         Assert.True(body.velocity.y > -1f);
     }

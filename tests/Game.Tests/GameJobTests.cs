@@ -143,7 +143,7 @@ public class GameJobTests
     public void G8_NextPlaysTheFollowingSceneAndWrapsThroughTheAreas()
     {
         World.Boot();
-        foreach (var expected in new[] { (1, 1, "Level2"), (2, 0, "Level3"), (1, 0, "Level1") })
+        foreach (var expected in new[] { (1, 1, "Level2", 2), (2, 0, "Level3", 1), (1, 0, "Level1", 2) })
         {
             JumpUpright();
             World.Do("goal", "wait 2.1", "click UI_FinishWins/Next", "wait 0.1");
@@ -151,6 +151,7 @@ public class GameJobTests
             Assert.Equal(expected.Item3, LoadedLevel);
             Assert.Equal(2, SceneManager.sceneCount);
             Assert.True(World.Open("UI_Lobby"));
+            Assert.Equal(expected.Item4, UIManager.Instance.transform.Find("UI_Lobby").GetComponentsInChildren<EachLevel>().Length);
             Assert.False(World.Open("UI_FinishWins"));
         }
     }

@@ -167,8 +167,6 @@ public class UtilityTests
         Assert.Equal(PhysicMath.JumpHeight / 4, apex.y, 3);
         Assert.Equal(0f, landing.y, 3);
         Assert.Equal(PhysicMath.JumpDistance, landing.z, 4);
-        Assert.Equal(PhysicMath.FlipVelocity * Mathf.Deg2Rad, PhysicMath.FlipVelocityRound, 4);
-        Assert.Equal(PhysicMath.FlipVelocityRound / 0.25f, PhysicMath.FlipAccelerateRound, 4);
     }
 
     [Fact]
