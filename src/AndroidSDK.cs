@@ -144,15 +144,13 @@ public class AndroidSDK : MonoBehaviour
     {
         if (pause)
         {
-            // TimeSpan.Minutes is the 0-59 minute component, not the total: a 75-minute session
-            // adds 15.
-            RunTime += (DateTime.Now - start).Minutes;
+            RunTime += (int)(DateTime.Now - start).TotalMinutes;
             SetTiming(timing);
         }
         else
         {
             //回到游戏
-            if_timing = PlayerPrefs.HasKey("if_timing") ? PlayerPrefs.GetInt("if_timing") == 1 : false;
+            if_timing = PlayerPrefs.HasKey("if_timing") ? PlayerPrefs.GetInt("if_timing") == 1 : if_timing;
             timing = GetTiming();
             // Resets the session start so the next pause measures only foreground time.
             start = DateTime.Now;
@@ -161,7 +159,7 @@ public class AndroidSDK : MonoBehaviour
 
     void OnApplicationQuit()
     {
-        RunTime += (DateTime.Now - start).Minutes;
+        RunTime += (int)(DateTime.Now - start).TotalMinutes;
         SetTiming(timing);
     }
     //主体代码区   end
@@ -515,7 +513,7 @@ public class AndroidSDK : MonoBehaviour
             case _time.housrs:
                 return ts.Hours;
             case _time.minutes:
-                return ts.Minutes;
+                return (int)ts.TotalMinutes;
             case _time.seconds:
                 return ts.Seconds;
             default: return -1;
@@ -531,9 +529,8 @@ public class AndroidSDK : MonoBehaviour
     {
         if (!IsRated)
         {
-            // Minutes is the 0-59 component, so with the default 30 the prompt is allowed 90
-            // minutes after first start (30) but not at 60 (0). The string is parsed with the
-            // current culture, the same culture DateTime.ToString used to write it.
+            // The string is parsed with the current culture, the same culture DateTime.ToString
+            // used to write it.
             int min = TDOA(Convert.ToDateTime(FirstStartTime), DateTime.Now, _time.minutes);
             int temp;
             int timeInterval = Int32.TryParse(TIME_INTERVAL, out temp) ? temp : 30;

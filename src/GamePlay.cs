@@ -75,8 +75,7 @@ public class GamePlay : MonoBehaviour, IGame
             lastFrameRot = player.transform.rotation;
             if (rotCount >= 360f)
             {
-                // The excess over 360 is dropped, e.g. 370 degrees becomes 0, not 10.
-                rotCount = 0;
+                rotCount -= 360f;
                 RollCount++;
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -98,7 +99,7 @@ public class AndroidTests
         Assert.Empty(rated);
         Assert.Contains(Activity + "ShowInterstitialAd()", World.Printed());
 
-        sdk = Sdk(DateTime.Now.AddMinutes(-31).ToString());
+        sdk = Sdk(DateTime.Now.AddMinutes(-70).ToString());
         sdk.Rate(ok => rated.Add(ok), false);
         sdk.SendMessage("RateBlock", null);
         sdk.SendMessage("RateBlock", null);
@@ -113,17 +114,19 @@ public class AndroidTests
     }
 
     [Fact]
-    public void C8_TheCountdownRunsInSecondsAndIsKeptAcrossPauseAndQuit()
+    public void C8_TheCountdownStartsAtTheFirstLaunchRunsInSecondsAndIsKeptWithTheRunTimeAcrossPauseAndQuit()
     {
         AndroidSDK sdk = Sdk();
+        Assert.True(sdk.if_timing);
         PlayerPrefs.SetInt("timing", 125);
         PlayerPrefs.SetInt("if_timing", 1);
         Engine.Pause(false);
         Assert.Equal("02:05", sdk.ShowTime());
         for (int i = 0; i < 130; i++) { Engine.Step(); sdk.Update_ThreeMinutes(); }
         Assert.Equal("02:03", sdk.ShowTime());
+        typeof(AndroidSDK).GetField("start", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(sdk, DateTime.Now.AddMinutes(-75));
         Engine.Pause(true);
-        Assert.Equal(123, PlayerPrefs.GetInt("timing"));
+        Assert.Equal((123, 75), (PlayerPrefs.GetInt("timing"), PlayerPrefs.GetInt("RunTime")));
         Engine.Quit();
         World.New(keepSave: true);
         Assert.Equal((123, 1), (PlayerPrefs.GetInt("timing"), PlayerPrefs.GetInt("if_timing")));

@@ -81,6 +81,15 @@ public class GameJobTests
     }
 
     [Fact]
+    public void G4_TheTurnBeyondAFullFlipCountsTowardsTheNext()
+    {
+        World.Boot();
+        World.Do("click UI_Lobby/Start");
+        for (int i = 1; i <= 38; i++) { World.Player.transform.rotation = Quaternion.Euler(50f * i, 0, 0); Engine.Step(); }
+        Assert.Equal(5, GamePlay.Instance.RollCount);
+    }
+
+    [Fact]
     public void G5_AnUprightReleasedLandingBouncesBackTurningTheCameraAndASuperTrampolineGivesFire()
     {
         World.Boot();
