@@ -77,13 +77,14 @@ public class AndroidSDK : MonoBehaviour
     }
 
     /// <summary>
-    /// Detaches the param and rate handlers so zyTools does not call back into a destroyed
-    /// component.
+    /// Detaches the param, param error and rate handlers so zyTools does not call back into a
+    /// destroyed component.
     /// </summary>
     void OnDestroy()
     {
         zyTools.kOnGetParamBack -= OnGetParamSuccess;
         zyTools.kOnRateBlock -= OnRateSuccess;
+        zyTools.kOnGetParamError -= OnGetParamError;
     }
     private void OnGetParamError(string errorMessage)
     {
@@ -469,7 +470,9 @@ public class AndroidSDK : MonoBehaviour
             }
         }
         catch (Exception e)
-        {}
+        {
+            Debug.LogError(e);
+        }
     }
 
     /// <summary>
@@ -547,17 +550,17 @@ public class AndroidSDK : MonoBehaviour
     }
 
     /// <summary>
-    /// An empty string means the key was not sent and keeps the current value. A float.Parse
-    /// failure on BannerIntervalTime throws into the empty catch, leaving every later parameter
-    /// unchanged.
+    /// An empty string means the key was not sent and keeps the current value, and so does a
+    /// BannerIntervalTime that is no number.
     /// </summary>
     void GetParam()
     {
         try
         {
-            if (zyTools.GetParamOf("BannerIntervalTime") != "")
+            float bannerIntervalTime;
+            if (float.TryParse(zyTools.GetParamOf("BannerIntervalTime"), out bannerIntervalTime))
             {
-                this.bannernexttime = float.Parse(zyTools.GetParamOf("BannerIntervalTime"));
+                this.bannernexttime = bannerIntervalTime;
             }
             if (zyTools.GetParamOf("InterstitialNumber") != "")
             {

@@ -110,6 +110,7 @@ public class GamePlay : MonoBehaviour, IGame
 
     public void OnGameOver(bool result)
     {
+        isStartCountRot = false;
         CloseUi();
         if (result)
         {

@@ -46,8 +46,8 @@ public class Launcher : MonoBehaviour
 
     /// <summary>
     /// Replays idle particle systems already under the muzzle, and spawns a new efx copy only when
-    /// none was started. Within one child, the first system that is still playing ends the scan of
-    /// that child.
+    /// the muzzle holds none. Within one child, the first system that is still playing ends the
+    /// scan of that child.
     /// </summary>
     private void ShowMuzzleEffect()
     {
@@ -57,10 +57,10 @@ public class Launcher : MonoBehaviour
             var pss = muzzle.GetChild(i).GetComponentsInChildren<ParticleSystem>();
             foreach (var ps in pss)
             {
+                show = true;
                 if (ps.isPlaying)
                     break;
                 ps.Play();
-                show = true;
             }
         }
 

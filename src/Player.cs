@@ -106,10 +106,9 @@ public class Player : MonoBehaviour
 
     void Awake()
     {
-        // Captured in Awake as world values but restored as local values, which only match when
-        // there is no parent or the parent has no offset.
-        StartLocPos = transform.position;
-        StartLocRoat = transform.rotation;
+        // Captured in Awake and restored as local values, so a parent's offset is kept.
+        StartLocPos = transform.localPosition;
+        StartLocRoat = transform.localRotation;
         stateMachine = new PlayerStateMachine(this, WinCallBack, LoseCallBack);
         mBall = this.ball.GetComponent<Ball>();
     }

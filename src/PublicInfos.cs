@@ -159,8 +159,8 @@ public class PublicInfos : ISaveData
     //清楚信息
     public void RemoveSave()
     {
-        // With AreaID=0, IsPassleve and GetOnPlaySceneID look up table item 0.
-        AreaID = 0;
+        // Back to the first area's first scene, where a new player starts.
+        AreaID = 1;
         LevelIndex = 0;
     }
 

@@ -114,7 +114,7 @@ public class Slide : MonoBehaviour
         {
             Data data = rigidbodies[collision.rigidbody];
 
-            // A body stays tracked through brief separations and is only dropped once its computed
+            // A body stays tracked through brief separations; FixedUpdate drops it once its computed
             // run time has elapsed.
             if (((Time.time - data.enterTime) / data.costTime) >= 1)
             {
@@ -125,15 +125,20 @@ public class Slide : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Iterates over a copy of the keys; the dictionary itself is not modified inside this
-        // loop.
+        // Iterates over a copy of the keys, so a destroyed body or one whose run is over can be
+        // removed inside this loop.
         List<Rigidbody> removeList = new List<Rigidbody>(rigidbodies.Keys);
         for (int i = 0; i < removeList.Count; i++)
         {
             Rigidbody rigidbody = removeList[i];
-            Vector3 position = rigidbody.position;
             Data data = rigidbodies[rigidbody];
             float t = (Time.time - data.enterTime) / data.costTime;
+            if (rigidbody == null || t >= 1)
+            {
+                rigidbodies.Remove(rigidbody);
+                continue;
+            }
+            Vector3 position = rigidbody.position;
 
             if (t > 0 && t < 1)
             {

@@ -52,8 +52,15 @@ internal class UIManager : EventTrigger
             DontDestroyOnLoad(Canvas.worldCamera.gameObject);
             instance = this;
         }
+        else
+        {
+            // A manager loaded again with its scene is a copy: it goes, with its camera.
+            DestroyImmediate(Canvas.worldCamera.gameObject);
+            DestroyImmediate(gameObject);
+            return;
+        }
         // Every direct child is registered and closed, so all panels start hidden and sorted by
-        // GetIndex. This also runs on managers that did not become the instance.
+        // GetIndex.
         for (int i = 0; i < transform.childCount; i++)
         {
             string UIName = transform.GetChild(i).gameObject.name;

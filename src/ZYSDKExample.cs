@@ -29,6 +29,7 @@ public class ZYSDKExample : MonoBehaviour
         zyTools.kOnGetParamBack -= OnGetParamSuccess;
         zyTools.kOnRateBlock -= OnRateSuccess;
         zyTools.kOnBigPicClose -= OnBigPicAdClose;
+        zyTools.kOnGetParamError -= OnGetParamError;
     }
 
     void OnGetParamError(string errorMessage)

@@ -64,6 +64,13 @@ public class ComponentTests
         Engine.Run(1);
         Assert.InRange(body.velocity.magnitude, 9.5f, 10f);
         Assert.True(body.velocity.y > -1f);
+
+        // The run is over without the body ever leaving: touching the slide again starts a new run.
+        body.position = new Vector3(0, -3.1f, 4);
+        body.velocity = new Vector3(0, 0, 4);
+        Engine.Contact(body.GetComponent<Collider>(), slideObject.GetComponent<Collider>());
+        Engine.Run(1);
+        Assert.InRange(body.velocity.magnitude, 8.6f, 9.4f);
     }
 
     [Fact]
@@ -100,6 +107,12 @@ public class ComponentTests
             Assert.Equal(2f, (round.velocity - round.transform.forward * 100).x, 3);
         }
         Assert.True(loader.rounds.Select(r => r.transform.forward).Distinct().Count() > 1);
+
+        // A flash longer than the wait between shots is still playing at the next shot: no copy is added.
+        ParticleSystem.MainModule copyMain = muzzle.GetChild(0).GetComponent<ParticleSystem>().main;
+        copyMain.duration = 1;
+        Engine.Run(0.5f);
+        Assert.Equal(1, muzzle.childCount);
     }
 
     [Fact]
@@ -301,5 +314,13 @@ public class ComponentTests
         Assert.False(ui.IsPointDownOnUI());
         Engine.SetTouches(new Touch { phase = TouchPhase.Moved });
         Assert.True(ui.IsPointDownOnUI());
+
+        // The boot scene's manager loaded once more: the copy goes with its camera, the first stays.
+        GameObject copy = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+        Camera copyCamera = new GameObject("Main Camera", typeof(Camera)).GetComponent<Camera>();
+        copy.GetComponent<Canvas>().worldCamera = copyCamera;
+        copy.AddComponent<UIManager>();
+        Assert.True(copy == null && copyCamera == null);
+        Assert.Same(ui, UIManager.Instance);
     }
 }

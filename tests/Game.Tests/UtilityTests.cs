@@ -57,6 +57,8 @@ public class UtilityTests
         Assert.Contains("AreaID", PlayerPrefs.GetString("OnLeveChange"));
         World.New(keepSave: true);
         Assert.Equal((2, 0, false), (PublicInfos.Instance.AreaID, PublicInfos.Instance.LevelIndex, PublicInfos.Instance.IsPlaySound()));
+        PublicInfos.Instance.RemoveSave();
+        Assert.Equal((1, 0, 1), (PublicInfos.Instance.AreaID, PublicInfos.Instance.LevelIndex, PublicInfos.Instance.GetOnPlaySceneID()));
     }
 
     [Fact]
