@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the ball sound when it hits a collider on layer 8.
+/// Plays the ball sound when it hits a collider on the floor layer.
 /// </summary>
 public class Ball : MonoBehaviour
 {
@@ -21,7 +21,7 @@ public class Ball : MonoBehaviour
 
     private void OnCollisionEnter(Collision collision)
     {
-        if (collision.transform.gameObject.layer == 8)
+        if (collision.transform.gameObject.layer == GameDefine.Layer.Floor)
         {
             // Skipped when there is no SoundManager in the scene.
             if (SoundManager.Instance != null)

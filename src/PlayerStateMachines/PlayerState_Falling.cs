@@ -27,8 +27,8 @@ namespace PlayerStateMachines
                 int layer = ((PlayerEvent_Collision)msg).Value.gameObject.layer;
                 switch (layer)
                 {
-                    // Landing on layer 8 while falling switches the player to ragdoll.
-                    case 8:
+                    // Landing on the floor while falling switches the player to ragdoll.
+                    case GameDefine.Layer.Floor:
                         this.Player.jointManager.UseRagDoll = true;
                         break;
                 }
@@ -40,7 +40,7 @@ namespace PlayerStateMachines
             // The lose callback fires once, 1.7 seconds after the fall begins.
             isStartCountTime = true;
             countTime = 0;
-            Animator.SetInteger("AnimationID", 4);
+            Animator.SetInteger("AnimationID", GameDefine.AnimationId.FallId);
         }
 
         public override void UpdateState(float deltaTime)
@@ -49,7 +49,7 @@ namespace PlayerStateMachines
             {
                 // This uses Time.deltaTime and ignores the deltaTime argument.
                 countTime = countTime + Time.deltaTime;
-                if (countTime >= 1.7f)
+                if (countTime >= GameDefine.OnLoseWaitTime)
                 {
                     this.StateMachine.OnLose();
                     isStartCountTime = false;

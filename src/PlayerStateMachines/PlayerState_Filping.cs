@@ -47,7 +47,7 @@ namespace PlayerStateMachines
                             Rigidbody.AddTorque(Vector3.right * PhysicMath.FlipAccelerateRound, ForceMode.Acceleration);
                         }
                        
-                        Animator.SetInteger("AnimationID", 3);
+                        Animator.SetInteger("AnimationID", GameDefine.AnimationId.rollID);
                     }
                     else
                     {
@@ -58,7 +58,7 @@ namespace PlayerStateMachines
                             float dec = Mathf.Min(PhysicMath.FlipDecelerateRound * Time.deltaTime,Mathf.Abs(Rigidbody.angularVelocity.x));
                             Rigidbody.AddTorque(-Mathf.Sign(Rigidbody.angularVelocity.x) * Vector3.right * dec, ForceMode.VelocityChange);
                         }
-                        Animator.SetInteger("AnimationID", 2);
+                        Animator.SetInteger("AnimationID", GameDefine.AnimationId.StraightId);
                     }
                     break;
                 case PlayerEventType.Collisions:
@@ -74,13 +74,13 @@ namespace PlayerStateMachines
             int layer = collisionInfo.gameObject.layer;
             switch (layer)
             {
-                // Layer 8 always loses.
-                case 8:
+                // The floor always loses.
+                case GameDefine.Layer.Floor:
                     this.GoLose();
                     isMonitorCamera = false;
                     break;
-                case 9:
-                    // Touching layer 9 while spin input is held loses.
+                case GameDefine.Layer.Spring:
+                    // Touching a trampoline while spin input is held loses.
                     if (playerOrder != 0)
                     {
                         this.GoLose();
@@ -93,7 +93,7 @@ namespace PlayerStateMachines
                         float angle = Vector3.Angle(collisionInfo.transform.up,this.Player.transform.up);
                         // Tilting 75 degrees or more from the surface's up direction counts as a
                         // bad landing.
-                        if (angle >= 75 && angle <= 180)
+                        if (angle >= GameDefine.LoseRotmin && angle <= GameDefine.LoseRotmax)
                         {
                             this.GoLose();
                             isMonitorCamera = false;
@@ -115,7 +115,7 @@ namespace PlayerStateMachines
         {
             isMonitorCamera = true;
             LastFrameRigVel = Rigidbody.velocity;
-            Animator.SetInteger("AnimationID", 1);
+            Animator.SetInteger("AnimationID", GameDefine.AnimationId.JumpId);
             // Reaching the goal during the flip ends in a win.
             SceneInteractionManager.Instance.SetOnGoalCallBack(GoWin);
             lastFramePlayerY = this.Player.transform.position.y;

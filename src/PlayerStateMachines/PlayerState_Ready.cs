@@ -31,10 +31,9 @@ namespace PlayerStateMachines
         public override void StartState()
         {
             
-            // Calls AddForce at about 0.7 of the jump animation and GoNext when it ends, for the
-            // animation with ID 1.
-            Animator.GetComponent<AnimationMachineManager>().SetCallBack(0.7f, 1, AddForce);
-            Animator.GetComponent<AnimationMachineManager>().SetCallBack(-1f,1, GoNext);
+            // Calls AddForce at about 0.7 of the jump animation and GoNext when it ends.
+            Animator.GetComponent<AnimationMachineManager>().SetCallBack(0.7f, GameDefine.AnimationId.JumpId, AddForce);
+            Animator.GetComponent<AnimationMachineManager>().SetCallBack(-1f, GameDefine.AnimationId.JumpId, GoNext);
             Animator.SetInteger("AnimationID", 0);
             // Colliders stay off until Flip sees the player descending.
             this.Player.DealCollider(false);
@@ -63,7 +62,7 @@ namespace PlayerStateMachines
 
         private void StartJunmp()
         {
-            Animator.SetInteger("AnimationID", 1);
+            Animator.SetInteger("AnimationID", GameDefine.AnimationId.JumpId);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace PlayerStateMachines
                 this.StateMachine.OnWin();
             });
             this.Player.TakeBall = false;
-            Animator.SetInteger("AnimationID", 5);
+            Animator.SetInteger("AnimationID", GameDefine.AnimationId.WinId);
             OnWin();
         }
 
