@@ -504,10 +504,8 @@ public class AndroidSDK : MonoBehaviour
     /// <returns></returns>
     int TDOA(DateTime starttime, DateTime endtime, _time time)
     {
-        DateTime a = starttime;
-        DateTime b = endtime;
-        TimeSpan ta = new TimeSpan(a.Ticks);
-        TimeSpan tb = new TimeSpan(b.Ticks);
+        TimeSpan ta = new TimeSpan(starttime.Ticks);
+        TimeSpan tb = new TimeSpan(endtime.Ticks);
         TimeSpan ts = ta.Subtract(tb).Duration();
         switch (time)
         {
@@ -891,10 +889,9 @@ public class AndroidSDK : MonoBehaviour
         // 20:00 to 23:59. A malformed entry returns false unless an earlier window already
         // matched.
         int hour = DateTime.Now.Hour;
-        string rang = TIME_RANGE;
         try
         {
-            string[] rangs = rang.Split('|');
+            string[] rangs = TIME_RANGE.Split('|');
             foreach (string str in rangs)
             {
                 string[] strs = str.Split('-');

@@ -23,8 +23,8 @@ public class ApplicationMain : MonoBehaviour
 
 internal class State_Result : AState
 {
-    private StateMachines.AState nextState;
-    public override StateMachines.IState NextState { get { return nextState; } }
+    private AState nextState;
+    public override IState NextState { get { return nextState; } }
 
     UI_FinishWins uI_win = null;
     UI_Lose ui_lose = null;
@@ -116,8 +116,8 @@ internal class State_Result : AState
 
 internal class State_Load : AState
 {
-    private StateMachines.AState nextState;
-    public override StateMachines.IState NextState { get { return nextState; } }
+    private AState nextState;
+    public override IState NextState { get { return nextState; } }
 
     UI_Loading uI_Loading = null;
     public override void InitState()
@@ -178,8 +178,8 @@ internal class State_Load : AState
 
 internal class State_Game : AState
 {
-    private StateMachines.AState nextState;
-    public override StateMachines.IState NextState { get { return nextState; } }
+    private AState nextState;
+    public override IState NextState { get { return nextState; } }
     UI_Lobby ui_lobby = null;
 
     UI_FinishWins uI_win = null;

@@ -66,7 +66,6 @@ public class SaveDataManager
     {
         //存档数据
         var json = SaveDataMap[type].GetSaveData();
-        type.ToString();
         // The type must have been registered through AddSave, or the lookup above throws. The key
         // is type.ToString(), so two types with the same string share and overwrite one slot.
         PlayerPrefs.SetString(type.ToString(), json);

@@ -22,7 +22,7 @@ public class TrenTool : MonoBehaviour
         {
             if (this.transform.GetChild(i).name.Contains(old_))
             {
-                Transform t = this.transform.GetChild(i).transform;
+                Transform t = this.transform.GetChild(i);
 
                 Tools tools = new Tools( t.position,t.localRotation,t.localScale,t.parent);
 

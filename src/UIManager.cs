@@ -367,6 +367,6 @@ internal class UIManager : EventTrigger
     internal Vector3 GetCanvasSize()
     {
         // z is always 0.
-        return (Vector3)GetComponent<RectTransform>().sizeDelta;
+        return GetComponent<RectTransform>().sizeDelta;
     }
 }

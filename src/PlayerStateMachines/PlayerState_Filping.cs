@@ -33,8 +33,7 @@ namespace PlayerStateMachines
 
         public override void OnReceiveMessage(IPlayerEvent msg)
         {
-            var msgType = msg.EventType;
-            switch (msgType)
+            switch (msg.EventType)
             {
                 case PlayerEventType.Rolling:
                     var value = ((PlayerEvent_Rolling)msg).Value;
