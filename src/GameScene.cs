@@ -100,7 +100,8 @@ public abstract class AGameScene<T> where T : ATableBase
     protected virtual void UnLoadingDone(AsyncOperation async)
     {
         async.completed -= UnLoadingDone;
-    }    public abstract void LoadTable();
+    }
+    public abstract void LoadTable();
     public abstract void GetSave();
     protected abstract string GetScenePath();
     public abstract AsyncOperation Enter();
