@@ -71,8 +71,8 @@ public class CharacterJointManager : MonoBehaviour
         rigidbody.mass = pelvisMass;
         for (int i = 0; i < infos.Count; i++)
         {
-            var character_InFo = infos[i];
-            character_InFo.SetJoint(character_InFo.transform);
+            var info = infos[i];
+            info.SetJoint(info.transform);
         }
     }
     public void CleanJoint()

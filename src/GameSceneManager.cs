@@ -28,8 +28,8 @@ class GameSceneManager : MonoBehaviour
     {
         Scenes = new Dictionary<int, Area>();
         // One Area per Scene table ID; a duplicate ID would make Add throw.
-        var Arr = TableManager<Tables, TableManagerConfig>.Instance.GetTableIDs(Tables.Scene);
-        foreach (var item in Arr)
+        var sceneIDs = TableManager<Tables, TableManagerConfig>.Instance.GetTableIDs(Tables.Scene);
+        foreach (var item in sceneIDs)
         {
             var table = (SceneTable)TableManager<Tables, TableManagerConfig>.Instance.GetTableItem(Tables.Scene, item);
             Scenes.Add(item, new Area(table));

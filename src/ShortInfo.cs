@@ -6,9 +6,9 @@ public struct ShortInfo<KeyWord, ValueWord> : IInfo
 {
     public KeyWord keyWord;//单词
     public ValueWord value;//值
-    public ShortInfo(KeyWord _t, ValueWord _y)
+    public ShortInfo(KeyWord keyWord, ValueWord value)
     {
-        keyWord = _t;
-        value = _y;
+        this.keyWord = keyWord;
+        this.value = value;
     }
 }

@@ -53,12 +53,12 @@ class SoundManager : MonoBehaviour
     {
         managers = new Dictionary<AudioClipType, EntityManager>();
 
-        foreach (AudioClipType op in Enum.GetValues(typeof(AudioClipType)))
+        foreach (AudioClipType type in Enum.GetValues(typeof(AudioClipType)))
         {
             // Creates one EntityManager per enum value, each seeded with that value's prototype
             // entity.
-            EntityManager manager = new EntityManager(GetClipBaseType(op));
-            managers.Add(op, manager);
+            EntityManager manager = new EntityManager(GetClipBaseType(type));
+            managers.Add(type, manager);
         }
     }
 

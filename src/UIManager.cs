@@ -262,52 +262,52 @@ internal class UIManager : EventTrigger
     {
         // Scales cell size and spacing by canvas size over the 1920×1080 reference, e.g. a
         // 960-wide canvas halves widths. Each call scales the current values again.
-        Vector2 participR = ((RectTransform)Canvas.transform).sizeDelta;
+        Vector2 canvasSize = ((RectTransform)Canvas.transform).sizeDelta;
         Vector2 cellSize = gridLayoutGroup.cellSize;
         Vector2 spacing = gridLayoutGroup.spacing;
-        gridLayoutGroup.cellSize = new Vector2(cellSize.x * participR.x / standarWidth, cellSize.y * participR.y / standarHight);
-        gridLayoutGroup.spacing = new Vector2(spacing.x * participR.x / standarWidth, spacing.y * participR.y / standarHight);
+        gridLayoutGroup.cellSize = new Vector2(cellSize.x * canvasSize.x / standarWidth, cellSize.y * canvasSize.y / standarHight);
+        gridLayoutGroup.spacing = new Vector2(spacing.x * canvasSize.x / standarWidth, spacing.y * canvasSize.y / standarHight);
     }
 
     private void OnFit(HorizontalOrVerticalLayoutGroup horizontalOrVerticalLayoutGroup)
     {
-        Vector2 participR = ((RectTransform)Canvas.transform).sizeDelta;
+        Vector2 canvasSize = ((RectTransform)Canvas.transform).sizeDelta;
         // Resizes every direct child by the same ratio. A child without a RectTransform makes the
         // cast throw.
         foreach (RectTransform item in horizontalOrVerticalLayoutGroup.transform)
         {
-            item.sizeDelta = new Vector2((item.sizeDelta.x * participR.x / standarWidth), item.sizeDelta.y * participR.y / standarHight);
+            item.sizeDelta = new Vector2((item.sizeDelta.x * canvasSize.x / standarWidth), item.sizeDelta.y * canvasSize.y / standarHight);
         }
     }
 
     public Vector3 ObjectWorldPosToUIWorldPos(Vector3 worldPoint, Camera camera)
     {
-        Vector2 participR = ((RectTransform)Canvas.transform).sizeDelta;
+        Vector2 canvasSize = ((RectTransform)Canvas.transform).sizeDelta;
         Vector3 viewPos = camera.WorldToViewportPoint(worldPoint);
         // Maps viewport 0..1 onto canvas-local coordinates centred at zero, e.g. on a 1920×1080
         // canvas viewport (0.75, 0.5) gives (480, 0).
-        Vector3 viewPointInRectT = new Vector3(viewPos.x * participR.x - participR.x * 0.5f, viewPos.y * participR.y - participR.y * 0.5f, 0);
+        Vector3 viewPointInRectT = new Vector3(viewPos.x * canvasSize.x - canvasSize.x * 0.5f, viewPos.y * canvasSize.y - canvasSize.y * 0.5f, 0);
 
 
         // Clamped to the canvas edges, so off-screen targets stay on the border.
-        if (viewPointInRectT.x > participR.x / 2)
-            viewPointInRectT.x = participR.x / 2;
-        else if (viewPointInRectT.x < -participR.x / 2)
-            viewPointInRectT.x = -participR.x / 2;
-        if (viewPointInRectT.y > participR.y / 2)
-            viewPointInRectT.y = participR.y / 2;
-        else if (viewPointInRectT.y < -participR.y / 2)
-            viewPointInRectT.y = -participR.y / 2;
+        if (viewPointInRectT.x > canvasSize.x / 2)
+            viewPointInRectT.x = canvasSize.x / 2;
+        else if (viewPointInRectT.x < -canvasSize.x / 2)
+            viewPointInRectT.x = -canvasSize.x / 2;
+        if (viewPointInRectT.y > canvasSize.y / 2)
+            viewPointInRectT.y = canvasSize.y / 2;
+        else if (viewPointInRectT.y < -canvasSize.y / 2)
+            viewPointInRectT.y = -canvasSize.y / 2;
 
         return Canvas.transform.TransformPoint(viewPointInRectT);
     }
 
     public Vector3 PointerPosToUIWorldPos(Vector3 pointer)
     {
-        Vector2 participR = ((RectTransform)Canvas.transform).sizeDelta;
+        Vector2 canvasSize = ((RectTransform)Canvas.transform).sizeDelta;
         // Treats the pointer as canvas units from the bottom-left, e.g. (960, 540) on a 1920×1080
         // canvas maps to the centre.
-        Vector3 viewPointInRectT = new Vector3(pointer.x - participR.x * 0.5f, pointer.y - participR.y * 0.5f, 0);
+        Vector3 viewPointInRectT = new Vector3(pointer.x - canvasSize.x * 0.5f, pointer.y - canvasSize.y * 0.5f, 0);
         return Canvas.transform.TransformPoint(viewPointInRectT);
     }
 
