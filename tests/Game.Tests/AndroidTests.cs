@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>C8 and C9: the Android bridge's calls and rules, and the SDK tools with their demo.</summary>
+/// <summary>The Android bridge's calls and rules, and the SDK tools with their demo.</summary>
 public class AndroidTests
 {
     private const string Activity = "Call com.unity3d.player.UnityPlayer.currentActivity.";
@@ -25,7 +25,7 @@ public class AndroidTests
     }
 
     [Fact]
-    public void C8_APaymentIsNeverReportedPaidUnlessTheJavaSideCallsBack()
+    public void APaymentIsNeverReportedPaidUnlessTheJavaSideCallsBack()
     {
         AndroidSDK sdk = Sdk();
         List<string> paid = new List<string>();
@@ -38,7 +38,7 @@ public class AndroidTests
     }
 
     [Fact]
-    public void C8_AdsAreAskedForOnlyWhenSwitchedOnAndTheirCallbacksFireOnce()
+    public void AdsAreAskedForOnlyWhenSwitchedOnAndTheirCallbacksFireOnce()
     {
         AndroidSDK sdk = Sdk();
         List<string> answers = new List<string>();
@@ -71,7 +71,7 @@ public class AndroidTests
     }
 
     [Fact]
-    public void C8_RemoteParametersKeepTheirValuesWhenNotSentThenInitTheVideoAndCallTheAddedCallback()
+    public void RemoteParametersKeepTheirValuesWhenNotSentThenInitTheVideoAndCallTheAddedCallback()
     {
         AndroidSDK sdk = Sdk();
         AndroidSDK.VIDEO = "1";
@@ -88,7 +88,7 @@ public class AndroidTests
     }
 
     [Fact]
-    public void C8_TheRatePromptWaitsForTheIntervalCountsOnlyWithAPendingCallbackAndIsSavedOnce()
+    public void TheRatePromptWaitsForTheIntervalCountsOnlyWithAPendingCallbackAndIsSavedOnce()
     {
         AndroidSDK sdk = Sdk(DateTime.Now.ToString());
         AndroidSDK.INTERSTITIAL = "1";
@@ -114,7 +114,7 @@ public class AndroidTests
     }
 
     [Fact]
-    public void C8_TheCountdownStartsAtTheFirstLaunchRunsInSecondsAndIsKeptWithTheRunTimeAcrossPauseAndQuit()
+    public void TheCountdownStartsAtTheFirstLaunchRunsInSecondsAndIsKeptWithTheRunTimeAcrossPauseAndQuit()
     {
         AndroidSDK sdk = Sdk();
         Assert.True(sdk.if_timing);
@@ -133,7 +133,7 @@ public class AndroidTests
     }
 
     [Fact]
-    public void C8_TimeRangesFrequencyLanguageAnalyticsAndToast()
+    public void TimeRangesFrequencyLanguageAnalyticsAndToast()
     {
         AndroidSDK sdk = Sdk();
         int hour = DateTime.Now.Hour;
@@ -178,7 +178,7 @@ public class AndroidTests
     }
 
     [Fact]
-    public void C9_InTheEditorTheSdkIsSkippedAndTheDemoShowsWhatItsCallbacksSay()
+    public void InTheEditorTheSdkIsSkippedAndTheDemoShowsWhatItsCallbacksSay()
     {
         ZYSDKExample demo = Demo();
         ZYTools tools = demo.zyTools;
@@ -202,7 +202,7 @@ public class AndroidTests
     }
 
     [Fact]
-    public void C9_OnTheDeviceTheSdkIsCalledAndTheSecondReviewAnswersLater()
+    public void OnTheDeviceTheSdkIsCalledAndTheSecondReviewAnswersLater()
     {
         ZYSDKExample demo = Demo();
         Engine.isEditor = false;

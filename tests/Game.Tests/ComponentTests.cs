@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The components and calls that other scripts use (C1 to C6), each started as its user starts it.</summary>
+/// <summary>The components and calls that other scripts use, each started as its user starts it.</summary>
 public class ComponentTests
 {
     private class Loader : ILauncherLoader
@@ -40,7 +40,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void C1_ABodyTouchingTheSlideRidesItsCurveTowardsTheFinalSpeed()
+    public void ABodyTouchingTheSlideRidesItsCurveTowardsTheFinalSpeed()
     {
         World.New();
         GameObject slideObject = new GameObject("Slide");
@@ -74,7 +74,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void C2_AnActivatedLauncherFiresAtItsRpmWithTheSpreadTheCarriersVelocityAndTheMuzzleEffect()
+    public void AnActivatedLauncherFiresAtItsRpmWithTheSpreadTheCarriersVelocityAndTheMuzzleEffect()
     {
         World.New();
         Rigidbody carrier = new GameObject("Carrier", typeof(Rigidbody)).GetComponent<Rigidbody>();
@@ -116,7 +116,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void C3_UseRagDollBuildsTheJointsAndStopsTheAnimatorAndOffRemovesThem()
+    public void UseRagDollBuildsTheJointsAndStopsTheAnimatorAndOffRemovesThem()
     {
         World.Boot();
         Player player = World.Player;
@@ -136,7 +136,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void C4_StateCallbacksFireOnceAtTheirTimeAndTheOverCallbackOnce()
+    public void StateCallbacksFireOnceAtTheirTimeAndTheOverCallbackOnce()
     {
         World.New();
         GameObject model = new GameObject("Model", typeof(Animator), typeof(AnimationMachineManager));
@@ -166,7 +166,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void C5_IKCtrlPinsTheRightHandToItsTargetWhileActive()
+    public void IKCtrlPinsTheRightHandToItsTargetWhileActive()
     {
         World.New();
         Transform target = Child("Target", null, new Vector3(1, 2, 3)).transform;
@@ -184,7 +184,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void C5_MeshTestCopiesTheMeshArraysAndWritesEditsBack()
+    public void MeshTestCopiesTheMeshArraysAndWritesEditsBack()
     {
         World.New();
         GameObject go = new GameObject("Mesh", typeof(MeshFilter));
@@ -200,7 +200,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void C5_TrenToolHidesTheMatchingChildrenAndPutsCopiesOfTheNewOneInTheirPlaces()
+    public void TrenToolHidesTheMatchingChildrenAndPutsCopiesOfTheNewOneInTheirPlaces()
     {
         World.New();
         GameObject root = new GameObject("Root");
@@ -222,7 +222,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void C5_CameraMoveOrbitsItsFocusAndChangeViewMirrorsTheYaw()
+    public void CameraMoveOrbitsItsFocusAndChangeViewMirrorsTheYaw()
     {
         World.New();
         Transform focus = Child("Focus", null, new Vector3(0, 0, 5)).transform;
@@ -238,7 +238,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void C5_EffectPlayPlaysItsSystemsAndCallsBackWhenTheLongestIsOver()
+    public void EffectPlayPlaysItsSystemsAndCallsBackWhenTheLongestIsOver()
     {
         World.New();
         GameObject effect = new GameObject("Effect", typeof(EffectPlay), typeof(ParticleSystem));
@@ -266,7 +266,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void C6_UIManagerOpensClosesSortsFitsConvertsAndReportsToItsHooks()
+    public void UIManagerOpensClosesSortsFitsConvertsAndReportsToItsHooks()
     {
         World.Boot();
         UIManager ui = UIManager.Instance;

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The game's jobs G1 to G14, played through the example's scenes and the stand-in's frames.</summary>
+/// <summary>The game's jobs, played through the example's scenes and the stand-in's frames.</summary>
 public class GameJobTests
 {
     private static UI_Game Hud { get { return UIManager.Instance.transform.Find("UI_Game").GetComponent<UI_Game>(); } }
@@ -20,7 +20,7 @@ public class GameJobTests
     private static void JumpUpright() { World.Do("click UI_Lobby/Start", "press", "wait 1.05", "release"); }
 
     [Fact]
-    public void G1_BootLoadsTheAreaSceneShowingProgressThenTheLobbyShowsOneIconPerScene()
+    public void BootLoadsTheAreaSceneShowingProgressThenTheLobbyShowsOneIconPerScene()
     {
         World.New();
         Scenes.Start();
@@ -40,7 +40,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G2_StartOpensTheHudWithTipsShownAndComboHiddenAndClosesTheLobby()
+    public void StartOpensTheHudWithTipsShownAndComboHiddenAndClosesTheLobby()
     {
         World.Boot();
         World.Do("click UI_Lobby/Start");
@@ -51,7 +51,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G3_APressJumpsAtSevenTenthsOfTheJumpAnimationThenSpinsWhileHeldAndBrakesOnRelease()
+    public void APressJumpsAtSevenTenthsOfTheJumpAnimationThenSpinsWhileHeldAndBrakesOnRelease()
     {
         World.Boot();
         World.Do("click UI_Lobby/Start", "press", "wait 0.6");
@@ -69,7 +69,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G4_EveryFullTurnAddsAFlipWithTheRollSoundAndTheComboPanel()
+    public void EveryFullTurnAddsAFlipWithTheRollSoundAndTheComboPanel()
     {
         World.Boot();
         World.Do("click UI_Lobby/Start", "press", "wait 4");
@@ -81,7 +81,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G4_TheTurnBeyondAFullFlipCountsTowardsTheNext()
+    public void TheTurnBeyondAFullFlipCountsTowardsTheNext()
     {
         World.Boot();
         World.Do("click UI_Lobby/Start");
@@ -90,7 +90,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G5_AnUprightReleasedLandingBouncesBackTurningTheCameraAndASuperTrampolineGivesFire()
+    public void AnUprightReleasedLandingBouncesBackTurningTheCameraAndASuperTrampolineGivesFire()
     {
         World.Boot();
         JumpUpright();
@@ -110,7 +110,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G6_TheBallInTheBasketFiresEveryInteractionHangsTheRagdollAndWinsOnceTheFireworksEnd()
+    public void TheBallInTheBasketFiresEveryInteractionHangsTheRagdollAndWinsOnceTheFireworksEnd()
     {
         World.Boot();
         JumpUpright();
@@ -133,7 +133,7 @@ public class GameJobTests
     [InlineData("the floor", "wait 0.5", "hit Floor")]
     [InlineData("a trampoline while held", "press", "hit Trampoline")]
     [InlineData("a trampoline tilted", "press", "wait 0.3", "release", "wait 1", "hit Trampoline")]
-    public void G7_LosingFallsRagdollsOnTheFloorAndShowsTheLoseScreenAfterOnePointSevenSeconds(string how, params string[] commands)
+    public void LosingFallsRagdollsOnTheFloorAndShowsTheLoseScreenAfterOnePointSevenSeconds(string how, params string[] commands)
     {
         World.Boot();
         JumpUpright();
@@ -149,7 +149,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G8_NextPlaysTheFollowingSceneAndWrapsThroughTheAreas()
+    public void NextPlaysTheFollowingSceneAndWrapsThroughTheAreas()
     {
         World.Boot();
         foreach (var expected in new[] { (1, 1, "Level2", 2), (2, 0, "Level3", 1), (1, 0, "Level1", 2) })
@@ -166,7 +166,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G8_ReplayPlaysTheSameSceneAgainAndSkipShowsTheWinScreenWithAHundredFlips()
+    public void ReplayPlaysTheSameSceneAgainAndSkipShowsTheWinScreenWithAHundredFlips()
     {
         World.Boot();
         Player player = World.Player;
@@ -191,7 +191,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G9_SpacePassesTheLevelWithNextOnlyAndNextClosesTheWinScreen()
+    public void SpacePassesTheLevelWithNextOnlyAndNextClosesTheWinScreen()
     {
         World.Boot();
         World.Do("click UI_Lobby/Start", "key Space");
@@ -208,7 +208,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G10_ThePauseButtonStopsGameTimeAndPressedAgainLetsItGoOn()
+    public void ThePauseButtonStopsGameTimeAndPressedAgainLetsItGoOn()
     {
         World.Boot();
         World.Do("click UI_Lobby/Start", "click UI_Game/Pause", "press", "wait 1");
@@ -220,7 +220,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G11_ProgressAndTheSoundSwitchAreSavedAsJsonAndTheNextLaunchResumesThere()
+    public void ProgressAndTheSoundSwitchAreSavedAsJsonAndTheNextLaunchResumesThere()
     {
         World.Boot();
         World.Do("click UI_Lobby/Start", "key Space", "click UI_FinishWins/Next");
@@ -240,7 +240,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G12_TheDeleteKeyWipesTheSave()
+    public void TheDeleteKeyWipesTheSave()
     {
         World.Boot();
         World.Do("click UI_Lobby/Start", "key Space", "click UI_FinishWins/Next", "wait 0.1");
@@ -253,7 +253,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G13_ASoundIsTakenFromItsPoolAndGoesBackWhenItsClipStops()
+    public void ASoundIsTakenFromItsPoolAndGoesBackWhenItsClipStops()
     {
         World.Boot();
         SoundManager.Instance.Play(AudioClipType.Ball, Vector3.one);
@@ -274,7 +274,7 @@ public class GameJobTests
     }
 
     [Fact]
-    public void G14_TheAndroidBridgeLogsInAtStartAndTheBackKeyAsksTheActivityToQuit()
+    public void TheAndroidBridgeLogsInAtStartAndTheBackKeyAsksTheActivityToQuit()
     {
         World.Boot();
         Assert.Contains("Call com.unity3d.player.UnityPlayer.currentActivity.Login()", World.Printed());

@@ -5,7 +5,7 @@ using StateMachines;
 using UnityEngine;
 using Xunit;
 
-/// <summary>C7, the utilities, and the rules that the jobs rest on.</summary>
+/// <summary>The utilities, and the rules that the jobs rest on.</summary>
 public class UtilityTests
 {
     private class Saved : ISaveData
