@@ -140,7 +140,7 @@ public class Slide : MonoBehaviour
             }
             Vector3 position = rigidbody.position;
 
-            if (t > 0 && t < 1)
+            if (t > 0)
             {
                 Vector3 onCurve = bezier.GetPosition(t);
                 Vector3 curveDirection = bezier.GetDirection(t);
